@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ActiveCollider : MonoBehaviour {
+    public bool isActive = true;
+}
