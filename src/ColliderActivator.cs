@@ -66,7 +66,7 @@ public class ColliderActivator : MonoBehaviour
 
     void MeasureDist()
     {
-        distance = Vector3.Distance(CustomUnitySingleton<GameHud>.Instance.playerCar.transform.position, transform.position);
+        distance = Vector3.Distance(CustomUnitySingleton<GameHud>.Instance.playerCar.currentSkin.transform.position, transform.position);
         if (distance <= activateRange && !activated)
         {
             StartCoroutine(SwitchColliders(true));

@@ -29,6 +29,8 @@ public class GameController : CustomUnitySingleton<GameController> {
 		} else {
 			steerInputAccelerometer = 0f;
 		}
+		EVP.VehicleController car = GameHud.Instance.playerCar.currentSkin.GetComponent<EVP.VehicleController>();
+		car.steerInput = steer; car.throttleInput = throttleReverse; car.brakeInput = brake; car.handbrakeInput = handBrake;
 	}
 	
 	public void mUpdate () {

@@ -11,7 +11,8 @@ public class GameHud : CustomUnitySingleton<GameHud>
 		Pause,
 		Init,
 		Game,
-		End
+		End,
+		Menu
 	}
 
 

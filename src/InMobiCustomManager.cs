@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class InMobiCustomManager : PersistentLocalSingleton<VungleCustomManager>, AdProviderInterface
+public class InMobiCustomManager : PersistentLocalSingleton<InMobiCustomManager>, AdProviderInterface
 {
 	#region Banner
 

@@ -109,11 +109,11 @@ public class LevelSelect : MonoBehaviour
 			if(GlobalAdManager.Instance.hasVideo("video")
 				&& levelsTable.elementsList[index].GetComponent<LevelButton>().unlockButton.activeSelf){
 				GlobalAdManager.Instance.showVideoAds(()=>{
+					DataManager.Instance.unlockLevel(currentPack, index);
 				
 					levelsTable.elementsList[index].GetComponent<LevelButton>().updateButton(index, DataManager.Instance.isLevelActive(currentPack, index), 
 						                                                                     DataManager.Instance.persistentObject.starsLevels[DataManager.Instance.getLevelNormal(index)]
 					, (int)CustomUnitySingleton<LevelContainer>.Instance.levelArray[DataManager.Instance.getLevelNormal(index)].levelType);
-					DataManager.Instance.unlockLevel(currentPack, index);
 				
 				}, "video");
 			
