@@ -1,16 +1,6 @@
 using UnityEngine;
 
-public class PersistentLocalSingleton<T> : MonoBehaviour where T : MonoBehaviour {
-	static T instance;
-
-	public static T Instance {
-		get {
-			if (instance == null)
-				instance = FindObjectOfType<T>(true);
-			return instance;
-		}
-	}
-
+public class PersistentLocalSingleton<T> : CustomUnitySingleton<T> where T : MonoBehaviour {
 	void Start() {
 		CustomStart();
 	}
