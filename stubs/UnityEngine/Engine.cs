@@ -53,7 +53,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		bool _activeSelf = true;
+		internal bool _activeSelf = true;
 		public string tag = "Untagged";
 		public int layer;
 
@@ -169,7 +169,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool _enabled = true;
+		internal bool _enabled = true;
 		public bool enabled
 		{
 			get { return _enabled; }
@@ -443,7 +443,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
 			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
-			go.SetActiveSilently(src.activeSelf);
+			go._activeSelf = src.activeSelf;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localScale = src.transform.localScale;
@@ -466,7 +466,7 @@ namespace UnityEngine
 			for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
-			if (from is Behaviour b) ((Behaviour)to).SetEnabledSilently(b.enabled);
+			if (from is Behaviour b) ((Behaviour)to)._enabled = b.enabled;
 		}
 
 		static object Remap(object value, Dictionary<object, object> map)
@@ -495,13 +495,5 @@ namespace UnityEngine
 			}
 			return value;
 		}
-	}
-
-	static class Silent
-	{
-		static readonly FieldInfo activeField = typeof(GameObject).GetField("_activeSelf", BindingFlags.Instance | BindingFlags.NonPublic);
-		static readonly FieldInfo enabledField = typeof(Behaviour).GetField("_enabled", BindingFlags.Instance | BindingFlags.NonPublic);
-		internal static void SetActiveSilently(this GameObject go, bool v) { activeField.SetValue(go, v); }
-		internal static void SetEnabledSilently(this Behaviour b, bool v) { enabledField.SetValue(b, v); }
 	}
 }
