@@ -5,21 +5,22 @@ public class GlobalAdManager : CustomUnitySingletonPersistent<GlobalAdManager> {
 		get { return GetComponentsInChildren<AdProviderInterface>(true); }
 	}
 
-	public bool hasVideo(string placement) {
+	AdProviderInterface videoProvider(string placement) {
 		foreach (AdProviderInterface p in providers) {
 			if (p.hasVideo(placement))
-				return true;
+				return p;
 		}
-		return false;
+		return null;
+	}
+
+	public bool hasVideo(string placement) {
+		return videoProvider(placement) != null;
 	}
 
 	public void showVideoAds(Action onReward, string placement) {
-		foreach (AdProviderInterface p in providers) {
-			if (p.hasVideo(placement)) {
-				p.showVideo(placement, onReward);
-				return;
-			}
-		}
+		AdProviderInterface p = videoProvider(placement);
+		if (p != null)
+			p.showVideo(placement, onReward);
 	}
 
 	public void showInterstitial(string placement, Action onClose) {
