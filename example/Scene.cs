@@ -99,9 +99,7 @@ public static class Scene
 			for (int s = 1; s <= 3; s++)
 			{
 				CustomToggleElements t = Go("Star" + i + "_" + s, lb.stars.gameObject).AddComponent<CustomToggleElements>();
-				Text star = Txt("Level" + i + "Star" + s, t.gameObject);
-				star.text = "*";
-				t.onObject = star.gameObject;
+				t.onObject = Star("Level" + i + "Star" + s, t.gameObject);
 				t.offObject = Go("Off", t.gameObject);
 				lb.stars.elementsList.Add(t.gameObject);
 			}
