@@ -19,10 +19,13 @@ public static class Commands
 		if (w.Length == 0) return "";
 		string arg = w.Length > 1 ? w[1] : "";
 		float value = 0;
+		// A shown ad covers the whole screen: no touch reaches the game until it closes.
+		bool covered = ChartboostSDK.Chartboost.isImpressionVisible();
+		if (covered && (w[0] == "click" || w[0] == "hold" || w[0] == "release")) return "an ad covers the screen";
 		switch (w[0])
 		{
 			case "show":
-				return Show();
+				return (covered ? "Ad: showing\n" : "") + Show();
 			case "click":
 				Button b = Active<Button>(arg);
 				if (b == null) return "no active button " + arg;

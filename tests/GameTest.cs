@@ -25,7 +25,7 @@ public abstract class GameTest
 		foreach (string line in lines)
 		{
 			output = Commands.Run(line);
-			Assert.False(output.StartsWith("no ") || output.StartsWith("unknown") || output.StartsWith("usage"), line + ": " + output);
+			Assert.False(output.StartsWith("no ") || output.StartsWith("unknown") || output.StartsWith("usage") || output.StartsWith("an ad"), line + ": " + output);
 		}
 		return output;
 	}

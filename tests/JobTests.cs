@@ -214,22 +214,28 @@ public class JobTests : GameTest
 		Play(1);
 		Run("hold Left", "hold Gas", "wait 4.5", "release Gas", "release Left");
 		Assert.Contains("Hearts: 2", Show());
-		string s = Run("click Abandon", "wait 1.1", "show");
+		string s = Run("click Abandon", "show");
+		Assert.StartsWith("Ad: showing", s);
 		Assert.Contains("[Continue]", s);
-		s = Run("click Continue", "wait 1.1", "show");
+		Assert.Equal("an ad covers the screen", Commands.Run("click Continue"));
+		s = Run("wait 1.1", "click Continue", "wait 1.1", "show");
 		Assert.Contains("Hearts: 3", s);
+		Assert.Contains("[Abandon]", s);
 		Assert.InRange(Hud.levelTime, 0, 0.2f);
 		Assert.False(Visible("HudStar3"));
+		Vector3 stopped = Car.position;
+		Run("hold Gas", "wait 0.5", "release Gas");
+		Assert.NotEqual(stopped, Car.position);
 		s = Run("click Abandon", "wait 1.1", "click Skip", "wait 1.1", "show");
 		Assert.Contains("[GaragePlay]", s);
 		Assert.Equal(1, Save.starsLevels[0]);
 		Assert.True(DataManager.Instance.isLevelActive(0, 1));
-		s = Run("click GaragePlay", "click IntroClose", "wait 1", "click Abandon", "wait 1.1", "click Restart", "show");
+		s = Run("wait 1", "click GaragePlay", "wait 1.1", "click IntroClose", "wait 1", "click Abandon", "wait 1.1", "click Restart", "show");
 		Assert.Contains("IntroTitle: Chapter 1   Mission 1", s);
 		Assert.Equal(Hud.currentLevel.startPoint.transform.position, Car.position);
-		Assert.Contains("PackLabel", Run("click IntroClose", "click Abandon", "wait 1.1", "click Levels", "show"));
-		Assert.Contains("[GaragePlay]", Run("click Level1", "click IntroClose", "click GaragePlay", "click IntroClose", "click Abandon", "wait 1.1", "click Garage", "show"));
-		s = Run("click IntroClose", "click GaragePlay", "click IntroClose", "click Abandon", "wait 1.1", "click Menu", "show");
+		Assert.Contains("PackLabel", Run("wait 1.1", "click IntroClose", "click Abandon", "wait 1.1", "click Levels", "show"));
+		Assert.Contains("[GaragePlay]", Run("click Level1", "wait 1.1", "click IntroClose", "click GaragePlay", "wait 1.1", "click IntroClose", "click Abandon", "wait 1.1", "click Garage", "show"));
+		s = Run("wait 1.1", "click IntroClose", "click GaragePlay", "wait 1.1", "click IntroClose", "click Abandon", "wait 1.1", "click Menu", "show");
 		Assert.Contains("[Play]", s);
 		Assert.DoesNotContain("PackLabel", s);
 	}
@@ -369,7 +375,7 @@ public class JobTests : GameTest
 			Assert.False(music.isPlaying);
 			Run("wait 1");
 			Assert.True(music.isPlaying);
-			Run("click IntroClose", "click GarageRight", "click Buy", "click GarageLeft", "click GaragePlay", "click IntroClose", "click Abandon", "wait 1.1", "click Skip");
+			Run("click IntroClose", "click GarageRight", "click Buy", "click GarageLeft", "click GaragePlay", "wait 1.1", "click IntroClose", "click Abandon", "wait 1.1", "click Skip");
 			Assert.DoesNotContain("[GaragePlay]", Show());
 			Assert.Contains("[GaragePlay]", Run("wait 1.1", "show"));
 		}
