@@ -174,11 +174,11 @@ public class AppLovinCustomManager : PersistentLocalSingleton<AppLovinCustomMana
             onReward = () =>
             {
                 Debug.Log("Get reward callback!");
-                onVideoAdEnd -= onReward;
+                onVideoAdEnd = () => { };
                 if (onRewardAction != null)
                     onRewardAction();
             };
-            onVideoAdEnd += onReward;
+            onVideoAdEnd = onReward;
             AppLovin.ShowRewardedInterstitial();
         }
     }

@@ -144,13 +144,33 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 
 	   public void showInterstitial(Action onClick, Action onClose)
 	 {
+        Action<CBLocation> onClickLocal = (CBLocation location) =>
+        {
+            if (onClick != null)
+                onClick();
+        };
+        Chartboost.didClickInterstitial += onClickLocal;
+
         Action<CBLocation> onFinishedLocal = null;
+        Action<CBLocation, CBImpressionError> onFailedLocal = null;
         onFinishedLocal = (CBLocation location) =>
         {
             Debug.Log("Chartboost Custom: didCloseInterstitial " + location);
             Chartboost.didCloseInterstitial -= onFinishedLocal;
+            Chartboost.didClickInterstitial -= onClickLocal;
+            Chartboost.didFailToLoadInterstitial -= onFailedLocal;
+            if (onClose != null)
+                onClose();
         };
         Chartboost.didCloseInterstitial += onFinishedLocal;
+
+        onFailedLocal = (CBLocation location, CBImpressionError error) =>
+        {
+            Chartboost.didFailToLoadInterstitial -= onFailedLocal;
+            Chartboost.didCloseInterstitial -= onFinishedLocal;
+            Chartboost.didClickInterstitial -= onClickLocal;
+        };
+        Chartboost.didFailToLoadInterstitial += onFailedLocal;
 
         Chartboost.showInterstitial(defaultLocation);
 
@@ -183,17 +203,21 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 	        Chartboost.didCompleteRewardedVideo += onFinishedLocal;
 
 	        Action<CBLocation> onSkippedLocal = null;
+	        Action<CBLocation, CBImpressionError> onFailedLocal = null;
 	        onSkippedLocal = (CBLocation location) =>
 	        {
                 Chartboost.didCloseRewardedVideo -= onSkippedLocal;
+                Chartboost.didCompleteRewardedVideo -= onFinishedLocal;
+                Chartboost.didFailToLoadRewardedVideo -= onFailedLocal;
     
             };
 	        Chartboost.didCloseRewardedVideo += onSkippedLocal;
 
-	        Action<CBLocation, CBImpressionError> onFailedLocal = null;
 	        onFailedLocal = (CBLocation location, CBImpressionError error) =>
 	        {
                 Chartboost.didFailToLoadRewardedVideo -= onFailedLocal;
+                Chartboost.didCompleteRewardedVideo -= onFinishedLocal;
+                Chartboost.didCloseRewardedVideo -= onSkippedLocal;
     
             };
 	        Chartboost.didFailToLoadRewardedVideo += onFailedLocal;

@@ -368,8 +368,11 @@ public class JobTests : GameTest
 		var log = new StringWriter();
 		TextWriter stderr = Console.Error;
 		Console.SetError(log);
+		int rewards = 0;
+		bool closed = false;
 		try
 		{
+			Find<ChartboostCustomManager>("ChartboostCustomManager").showVideo("video", () => rewards++);
 			Run("wait 1", "click Play", "click Level1", "wait 0.1");
 			AudioSource music = Find<SoundManager>("SoundManager").music;
 			Assert.False(music.isPlaying);
@@ -378,8 +381,17 @@ public class JobTests : GameTest
 			Run("click IntroClose", "click GarageRight", "click Buy", "click GarageLeft", "click GaragePlay", "wait 1.1", "click IntroClose", "click Abandon", "wait 1.1", "click Skip");
 			Assert.DoesNotContain("[GaragePlay]", Show());
 			Assert.Contains("[GaragePlay]", Run("wait 1.1", "show"));
+			Run("wait 1.1");
+			GlobalAdManager.Instance.showVideoAds(() => rewards++, "video");
+			Assert.StartsWith("Ad: showing", Show());
+			Run("wait 1.1");
+			GlobalAdManager.Instance.showInterstitial("", () => closed = true);
+			Assert.StartsWith("Ad: showing", Show());
+			Run("wait 1.1");
 		}
 		finally { Console.SetError(stderr); }
+		Assert.Equal(1, rewards);
+		Assert.True(closed);
 		string text = log.ToString();
 		Assert.Contains("[AnalyticsManager]: BuyNewSkin Index=_1", text);
 		Assert.Contains("[AnalyticsManager]: LevelStart Level=0", text);
