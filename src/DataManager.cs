@@ -144,8 +144,8 @@ public class DataManager : BaseDataManager {
 
     public void setLastLevel()
     {
-        // Only the highest active pack is searched. The outer break runs whether or not a level
-        // was found, leaving the current level unchanged if none is unlocked there.
+        // Active packs are searched from the highest down; the first unlocked level found becomes
+        // the current one.
         for (int i = maxPacks - 1; i >= 0; i--)
         {
             if (isPackActive(i))
@@ -156,10 +156,9 @@ public class DataManager : BaseDataManager {
                     {
                         currentPack = i;
                         currentLevel = j;
-                        break;
+                        return;
                     }
                 }
-                break;
             }
         }
     }

@@ -140,6 +140,8 @@ public class RuleTests : GameTest
 		Assert.Equal((2, 7), (Data.currentPack, Data.currentLevel));
 
 		Data.unlockLevel(1, 6);
+		Data.setLastLevel();
+		Assert.Equal((1, 6), (Data.currentPack, Data.currentLevel));
 		Data.unlockLevel(2, 1);
 		Data.unlockLevel(2, 4);
 		Data.currentPack = 0;
