@@ -21,9 +21,10 @@ public class ColliderActivator : MonoBehaviour
         // From false, the first in-range check enables colliders. Out of range, they stay as
         // authored.
         activated = false;
-        // Scaled once, for example 200 becomes 220. The gizmo shows the scaled value only after
-        // Start.
-        activateRange = activateRange * distanceFactor;
+        // Scaled once in play mode, for example 200 becomes 220, so edit mode leaves the saved value
+        // alone. The gizmo shows the scaled value only after Start.
+        if (Application.isPlaying)
+            activateRange = activateRange * distanceFactor;
         colliders = GetComponentsInChildren<Collider>();
     }
 

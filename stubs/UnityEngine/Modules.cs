@@ -51,6 +51,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
 		public static bool isMobilePlatform { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string persistentDataPath { get; set; } = Directory.GetCurrentDirectory();
