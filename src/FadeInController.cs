@@ -13,8 +13,8 @@ public class FadeInController : MonoBehaviour {
     public float fadeTime = 2f;
     public Renderer[] renderers;
 
-	// Use this for initialization
-	void Start () {
+	// Also run when enabled again, as OnDisable stops the fades.
+	void OnEnable () {
         renderers = GetComponentsInChildren<Renderer>();
         for (int i = 0; i < renderers.Length; i++)
         {
@@ -46,6 +46,9 @@ public class FadeInController : MonoBehaviour {
             yield return new WaitForEndOfFrame();
         }
         if (component.transform.tag != "CarShadow")
+        {
+            Destroy(component.material);
             component.sharedMaterial = originalMaterial;
+        }
     }
 }

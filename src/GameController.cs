@@ -24,7 +24,7 @@ public class GameController : CustomUnitySingleton<GameController> {
 			} else if (GetAxisH >= 0) {
 				steerInputAccelerometer = (GetAxisH - deadZone) / (1f - deadZone);
 			} else {
-				steerInputAccelerometer = (GetAxisH + deadZone) / (1f + deadZone);
+				steerInputAccelerometer = (GetAxisH + deadZone) / (1f - deadZone);
 			}
 		} else {
 			steerInputAccelerometer = 0f;

@@ -75,5 +75,7 @@ public class LevelButton : MonoBehaviour
 		}
 	
 	}
+	else
+		unlockButton.SetActive(false);
 	}
 }

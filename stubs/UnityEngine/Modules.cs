@@ -82,16 +82,17 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material sharedMaterial;
+		Material shared;
 		bool instanced;
+		public Material sharedMaterial { get { return shared; } set { shared = value; instanced = false; } }
 		public Material material
 		{
 			get
 			{
-				if (!instanced && sharedMaterial != null) { sharedMaterial = new Material(sharedMaterial); instanced = true; }
-				return sharedMaterial;
+				if (!instanced && shared != null) { shared = new Material(shared); instanced = true; }
+				return shared;
 			}
-			set { sharedMaterial = value; instanced = true; }
+			set { shared = value; instanced = true; }
 		}
 	}
 	public class MeshRenderer : Renderer { }
