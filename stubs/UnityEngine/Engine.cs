@@ -399,7 +399,7 @@ namespace UnityEngine
 				MarkDestroyed(c);
 				return;
 			}
-			if (!(o is GameObject go)) { o.destroyed = true; return; }
+			if (!(o is GameObject go)) { MarkDestroyed(o); return; }
 			if (go.activeSelf) go.SetActive(false);
 			foreach (var m in go.GetComponentsInChildren<MonoBehaviour>(true)) if (m.awoken) Send(m, "OnDestroy");
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform); else roots.Remove(go);
