@@ -222,7 +222,7 @@ public class GameHud : CustomUnitySingleton<GameHud>
 		health = DataManager.Instance.maxHealth;
 		heartLabel.text = health.ToString();
 
-		levelTime = levelTime < 30 ? 0: levelTime - 30;
+		levelTime = levelTime < BONUS_TIME ? 0: levelTime - BONUS_TIME;
 	
 	
 		if(failReasonIndex == 2 && currentLevel.GetComponentInChildren<PoliceCarContainer>() != null)

@@ -35,9 +35,9 @@ public class LevelSelect : MonoBehaviour
 	public void clickNextPanel(GameObject button){
 	
 		currentPack ++;
-		if(currentPack >= 3){
+		if(currentPack >= DataManager.maxPacks){
 		
-			currentPack = 2;
+			currentPack = DataManager.maxPacks - 1;
 		
 		}
 		
@@ -82,7 +82,7 @@ public class LevelSelect : MonoBehaviour
 	void mUpdate(){
 	
 		packLabel.text =  "CHAPTER: " + (currentPack + 1);
-		panelNext.SetActive(currentPack != 2);
+		panelNext.SetActive(currentPack != DataManager.maxPacks - 1);
 		panelPrev.SetActive(currentPack != 0);
 
 	
