@@ -7,7 +7,7 @@ using UnityEngine.UI;
 // Blank Material/Mesh/Sprite/AudioClip objects stand for the art.
 public static class Scene
 {
-	public const int CarCount = 7, TruckCount = 3, PackCount = 3, MissionsPerPack = 8;
+	public const int CarCount = 7, TruckCount = 3;
 	static List<GameObject> switchOn;
 	static GameObject prefabs;
 
@@ -86,7 +86,7 @@ public static class Scene
 		ls.panelNext = Btn("LevelNext", levels, null).AddComponent<BaseUIButtonScript>();
 		ls.levelsObject = Go("LevelGrid", levels);
 		ls.levelsTable = ls.levelsObject.AddComponent<UIDynamicTable>();
-		for (int i = 1; i <= MissionsPerPack; i++)
+		for (int i = 1; i <= DataManager.levelsPerPack; i++)
 		{
 			GameObject b = Btn("Level" + i, ls.levelsObject, null);
 			LevelButton lb = b.AddComponent<LevelButton>();
@@ -209,9 +209,9 @@ public static class Scene
 		GameObject world = hud.gameContainer = Root("GameContainer", false);
 		PlayerCar player = hud.playerCar = Player("PlayerCar", world, "", colors);
 		LevelContainer lc = Go("LevelContainer", world).AddComponent<LevelContainer>();
-		lc.mapObjects = new GameObject[PackCount];
-		lc.levelArray = new LevelClass[PackCount * MissionsPerPack];
-		for (int c = 0; c < PackCount; c++)
+		lc.mapObjects = new GameObject[DataManager.maxPacks];
+		lc.levelArray = new LevelClass[DataManager.totalLevels];
+		for (int c = 0; c < DataManager.maxPacks; c++)
 			lc.mapObjects[c] = Map(c, lc, player, aiCars, paint);
 		Go("ParkingManager", world).AddComponent<ParkingManager>().arrowCarPrefab = arrow;
 		GameObject cams = Go("Cameras", world);
@@ -236,7 +236,7 @@ public static class Scene
 	static GameObject Map(int c, LevelContainer lc, PlayerCar player, GameObject[] aiCars, Material paint)
 	{
 		GameObject map = Go("Map" + (c + 1), lc.gameObject, false), levels = Go("Levels", map);
-		for (int m = 0; m < MissionsPerPack; m++)
+		for (int m = 0; m < DataManager.levelsPerPack; m++)
 		{
 			LevelClass lv = Go("Mission" + (m + 1), levels, false).AddComponent<LevelClass>();
 			lv.levelType = (LevelClass.LevelType)(m % 3);
@@ -254,7 +254,7 @@ public static class Scene
 				Police(police, 2, 40, -20, paint);
 				Police(police, 3, 35, 110, paint);
 			}
-			lc.levelArray[c * MissionsPerPack + m] = lv;
+			lc.levelArray[c * DataManager.levelsPerPack + m] = lv;
 		}
 
 		// A one-way loop east of the road, 100-230 from it, with a branch across at z=40.
