@@ -22,7 +22,7 @@ public class CarSpawner : MonoBehaviour
 
     void SpawnCar()
     {
-        GameObject spawnedCar = Instantiate(Cars[Random.Range(0, Cars.Length)], transform.position, transform.rotation) as GameObject;
+        GameObject spawnedCar = Instantiate(Cars[Random.Range(0, Cars.Length)], transform.position, transform.rotation);
         spawnedCar.transform.parent = transform;
     }
 }

@@ -66,7 +66,7 @@ public class HighwayAnim : MonoBehaviour
     }
     void InstantiateCar()
     {
-        GameObject spawnedCar = Instantiate(garageTraffic[Random.Range(0, garageTraffic.Length)], transform.position, transform.rotation) as GameObject;
+        GameObject spawnedCar = Instantiate(garageTraffic[Random.Range(0, garageTraffic.Length)], transform.position, transform.rotation);
         // Parented so the model moves with this object and is destroyed with it.
         spawnedCar.transform.parent = transform;
     }

@@ -88,7 +88,6 @@ public class LevelSelect : MonoBehaviour
 	
 		for (int i = 0; i < levelsTable.elementsList.Count; i++) {
 
-			var type = CustomUnitySingleton<LevelContainer>.Instance.levelArray[DataManager.Instance.getLevelNormal(i)] != null? CustomUnitySingleton<LevelContainer>.Instance.levelArray[DataManager.Instance.getLevelNormal(i)].levelType : LevelClass.LevelType.Money;  
 		
 			levelsTable.elementsList[i].GetComponent<LevelButton>().setButton(i, DataManager.Instance.isLevelActive(currentPack, i), 
 				                                                                  DataManager.Instance.persistentObject.starsLevels[DataManager.Instance.getLevelNormal(i)], 

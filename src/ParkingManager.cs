@@ -23,7 +23,7 @@ public class ParkingManager : MonoBehaviour {
 	
 			arrowCar.transform.LookAt(new Vector3(CustomUnitySingleton<LevelContainer>.Instance.currentLevel.currentSpot.transform.position.x, arrowCar.transform.position.y, CustomUnitySingleton<LevelContainer>.Instance.currentLevel.currentSpot.transform.position.z));
 		}  else if (arrowCarPrefab != null) {
-			arrowCar = (GameObject) Instantiate(arrowCarPrefab);
+			arrowCar = Instantiate(arrowCarPrefab);
 		}
 	}
 }

@@ -101,7 +101,7 @@ public class TrafficManager : MonoBehaviour
 
     void InstantiateCar(GameObject go)
     {
-        GameObject spawnedCar = Instantiate(aiCarPool[Random.Range(0, aiCarPool.Length)], go.transform.position, go.transform.rotation) as GameObject;
+        GameObject spawnedCar = Instantiate(aiCarPool[Random.Range(0, aiCarPool.Length)], go.transform.position, go.transform.rotation);
         // Must be set before CarAI.Start, which reads it.
         spawnedCar.GetComponent<CarAI>().currentWaypoint = go.transform;
         // CarAntenna finds this manager through the car's parent chain.
