@@ -24,7 +24,7 @@ public class CarSkinElement : MonoBehaviour {
 	}
 
 	[ContextMenu ("Sort Textures")]
-	public void SortTextures1 () {
+	public void SortTextures () {
 		System.Array.Sort(colorMaterial, delegate (Material x, Material y) {
 			return string.Compare (x.name, y.name);
 		});
